@@ -1,0 +1,39 @@
+using System;
+using System.Windows;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace ImageCapture
+{
+    public class ImageCapture
+    {
+        public static bool GetImageCapture(string path)
+        {
+            try
+            {
+
+                // Only the screen containing the origin point is captured, so other monitors are
+                // left out.
+                Rectangle bounds = Screen.GetBounds(Point.Empty);
+                using (Bitmap Bitmapcapture = new Bitmap(bounds.Width, bounds.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(Bitmapcapture))
+                    {
+                        g.CopyFromScreen(Point.Empty, Point.Empty, bounds.Size);
+                    }
+                    // The extension is always appended, so "shot.jpg" becomes "shot.jpg.jpg".
+                    Bitmapcapture.Save(path + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                }
+            }
+
+            catch (System.Exception ex)
+            {
+                // Any failure gives false, and the exception details are dropped.
+                return false;
+
+            }
+            return true;
+        }
+
+    }
+}
