@@ -182,7 +182,7 @@ namespace FileAuto
         }
 
         /// <summary>
-        /// Appends one coloured line to rtBox and saves RtBox as RTF to Configuration.ResultPath.
+        /// Appends one coloured line to rtBox and saves rtBox as RTF to Configuration.ResultPath.
         /// If ResultPath is null or empty, nothing is appended.
         /// </summary>
         public static void WriteInRtfText(RichTextBox rtBox, string text = "Some Text", string color = "black", string font = "Arial", int size = 8)
@@ -200,7 +200,7 @@ namespace FileAuto
                             rtBox.SelectionColor = Color.Black;
                             // The line ends in "\r\n", so every call starts a new paragraph.
                             rtBox.AppendText(text + "\r\n");
-                        RtBox.SaveFile(path);
+                        rtBox.SaveFile(path);
                         break;
                     case "red":
                         // Red lines override the requested size with a fixed 10-point bold font,
@@ -208,23 +208,23 @@ namespace FileAuto
                         rtBox.SelectionFont = new Font(font, 10, System.Drawing.FontStyle.Bold);
                         rtBox.SelectionColor = Color.Red;
                         rtBox.AppendText(text + "\r\n");
-                        RtBox.SaveFile(path);
+                        rtBox.SaveFile(path);
                         break;
                     case "green":
                         rtBox.SelectionColor = Color.Green;
                         rtBox.AppendText(text + "\r\n");
-                        RtBox.SaveFile(path);
+                        rtBox.SaveFile(path);
                         break;
                     case "blue":
                         rtBox.SelectionColor = Color.Blue;
                         rtBox.AppendText(text + "\r\n");
-                        RtBox.SaveFile(path);
+                        rtBox.SaveFile(path);
                         break;
                     // Any colour name that is not recognised is written in black.
                     default:
                         rtBox.SelectionColor = Color.Black;
                         rtBox.AppendText(text + "\r\n");
-                        RtBox.SaveFile(path);
+                        rtBox.SaveFile(path);
                         break;
 
                 }
