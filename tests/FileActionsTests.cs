@@ -31,7 +31,7 @@ namespace Tests
             string[] lines = File.ReadAllLines(Configuration.LogPath);
             Assert.Equal(2, lines.Length);
             Assert.EndsWith(" first", lines[0]);
-            Assert.NotEqual("first", lines[0].Substring(0, 5));
+            Assert.True(DateTime.TryParse(lines[0].Substring(0, lines[0].Length - " first".Length), out _), lines[0]);
             Assert.Equal("second", lines[1]);
 
             Configuration.LogPath = "";
