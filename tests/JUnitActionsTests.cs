@@ -10,14 +10,14 @@ namespace Tests
         [Fact]
         public void CreateXmlJunitFileErrorWritesOneFailedTestcase()
         {
-            JUnitActions.CreateXmlJunitFileError("report", "Suite", "Login", "3", "Assert", "wrong title");
+            JUnitActions.CreateXmlJunitFileError("report", "Suite", "Login", "3", "Assert", "expected <Welcome> & got \"Hi\"");
             var testcase = XDocument.Load(Dir + "report.xml").Root.Elements("testcase").Single();
             Assert.Equal("Suite", (string)testcase.Attribute("classname"));
             Assert.Equal("Login", (string)testcase.Attribute("name"));
             Assert.Equal("3", (string)testcase.Attribute("time"));
             var failure = testcase.Element("failure");
             Assert.Equal("Assert", (string)failure.Attribute("type"));
-            Assert.Equal(" wrong title ", failure.Value);
+            Assert.Equal(" expected <Welcome> & got \"Hi\" ", failure.Value);
         }
 
         [Fact]

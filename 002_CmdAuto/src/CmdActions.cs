@@ -35,8 +35,11 @@ namespace CmdAuto {
                 }
                // Order matters: the setup line runs first, then the folder change, so the script
                // name on the next line resolves in its folder.
-               proc.StandardInput.WriteLine("cd " + folderPath);
+               // /d switches the drive too, for a script on another drive than cmd's.
+               proc.StandardInput.WriteLine("cd /d " + folderPath);
                proc.StandardInput.WriteLine(csCmdScript);
+               // Closing input lets cmd exit once it has run the lines above.
+               proc.StandardInput.Close();
                 
             }
             catch (Exception r)
@@ -56,22 +59,24 @@ namespace CmdAuto {
             {
                 var original = param[0].ToString();//location
                 var command = param[1].ToString();
-                var proc = new Process();
-                proc.StartInfo.UseShellExecute = false;
-                proc.StartInfo.RedirectStandardOutput = true;
-                proc.StartInfo.FileName = "cmd.exe";
-                // /c makes cmd exit after the command; "cd\" first moves to the root of the
-                // current drive and "&" chains the command after it.
-                proc.StartInfo.Arguments = @"/c cd\&" + command;
-                proc.Start();
-                // Read all output before WaitForExit, because a child that fills the redirected
-                // output buffer blocks and waiting first would never return.
-                string result = proc.StandardOutput.ReadToEnd();
-                WriteInAFile("CMD OUTPUT: " + result, "");
-                WriteInRtfText(RtBox, "CMD OUTPUT: " + result, "black", "Arial", 8);
+                using (var proc = new Process())
+                {
+                    proc.StartInfo.UseShellExecute = false;
+                    proc.StartInfo.RedirectStandardOutput = true;
+                    proc.StartInfo.FileName = "cmd.exe";
+                    // /c makes cmd exit after the command; "cd\" first moves to the root of the
+                    // current drive and "&" chains the command after it.
+                    proc.StartInfo.Arguments = @"/c cd\&" + command;
+                    proc.Start();
+                    // Read all output before WaitForExit, because a child that fills the redirected
+                    // output buffer blocks and waiting first would never return.
+                    string result = proc.StandardOutput.ReadToEnd();
+                    WriteInAFile("CMD OUTPUT: " + result, "");
+                    WriteInRtfText(RtBox, "CMD OUTPUT: " + result, "black", "Arial", 8);
 
 
-                proc.WaitForExit();
+                    proc.WaitForExit();
+                }
             }
             catch (Exception r)
             {

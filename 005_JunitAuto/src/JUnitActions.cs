@@ -1,4 +1,5 @@
 using System.IO;
+using System.Security;
 using System.Xml;
 using ConfigurationAuto;
 using FileAuto;
@@ -33,12 +34,12 @@ namespace JunitAuto
             FileActions.CreateAFile(path);
 
             WriteInAFile(path, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-            WriteInAFile(path, "<testsuite test=\"10\">");
-            // The values are inserted into the markup exactly as given, so any quotes or angle
-            // brackets in them end up in the output as-is.
-            WriteInAFile(path, "  <testcase classname=\"" + className + "\" name=\"" + name + "\" time=\"" + time + "\">");
+            WriteInAFile(path, "<testsuite test=\"1\">");
+            // The values are escaped for XML, so quotes, ampersands and angle brackets in them
+            // stay text and the report stays well-formed.
+            WriteInAFile(path, "  <testcase classname=\"" + SecurityElement.Escape(className) + "\" name=\"" + SecurityElement.Escape(name) + "\" time=\"" + SecurityElement.Escape(time) + "\">");
             // The message is written with one space on each side inside the failure element.
-            WriteInAFile(path, "    <failure type=\"" + type + "\"> " + errorMessageText + " </failure>");
+            WriteInAFile(path, "    <failure type=\"" + SecurityElement.Escape(type) + "\"> " + SecurityElement.Escape(errorMessageText) + " </failure>");
             WriteInAFile(path, "  </testcase>");
             WriteInAFile(path, "</testsuite>");
 
@@ -66,8 +67,8 @@ namespace JunitAuto
             FileActions.CreateAFile(path);
 
             WriteInAFile(path, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-            WriteInAFile(path, "<testsuite test=\"10\">");
-            WriteInAFile(path, "  <testcase classname=\"" + className + "\" name=\"" + name + "\" time=\"" + time + "\">");
+            WriteInAFile(path, "<testsuite test=\"1\">");
+            WriteInAFile(path, "  <testcase classname=\"" + SecurityElement.Escape(className) + "\" name=\"" + SecurityElement.Escape(name) + "\" time=\"" + SecurityElement.Escape(time) + "\">");
             WriteInAFile(path, "  </testcase>");
             WriteInAFile(path, "</testsuite>");
 
