@@ -14,7 +14,6 @@ namespace SqlAuto
         public static string[,] RunASqlQuery(string sqlQuery, string server, string database, string password, string[,] sqlResultGlobal)
         {
             DataTable dataTable = new DataTable();
-            int i;
             try
             {
 
@@ -33,16 +32,16 @@ namespace SqlAuto
                 //Now connect and get the result
 
                 using (SqlConnection sqlConnection = new SqlConnection(connectionCredentialsString))
-                using (SqlCommand sql = sqlConnection.CreateCommand())//it is IDisposable, that is why we should wrap it
-                using (SqlDataAdapter sda = new SqlDataAdapter(sql))
+                using (SqlCommand sqlCommand = sqlConnection.CreateCommand())//it is IDisposable, that is why we should wrap it
+                using (SqlDataAdapter dataAdapter = new SqlDataAdapter(sqlCommand))
                 {
 
-                    sql.CommandText = sqlQuery;
-                    sql.CommandType = System.Data.CommandType.Text;
+                    sqlCommand.CommandText = sqlQuery;
+                    sqlCommand.CommandType = CommandType.Text;
                     // Fill would open and close the connection itself, so the explicit Open and
                     // Close here only wrap that single call.
                     sqlConnection.Open();
-                    i = sda.Fill(dataTable);
+                    dataAdapter.Fill(dataTable);
                     sqlConnection.Close();
                 }
 
@@ -61,7 +60,7 @@ namespace SqlAuto
                     FileActions.WriteInAFile("header" + header, "blue", true, true, false);
 
                     FileActions.WriteInAFile("Writing each row", "blue", true, true, false);
-                    int icounter = 0;
+                    int rowIndex = 0;
 
                     // The grid is sized from the filled table, so its bounds always match the
                     // result: rows by columns, e.g. 3 rows of 2 columns gives [3,2].
@@ -70,17 +69,14 @@ namespace SqlAuto
                     foreach (DataRow dataRow in dataTable.Rows)
                     {
                         FileActions.WriteInAFile("Get each rows columns as a string (casting null into the nil (empty) string", "blue", true, true, false);
-                        string[] sValues = new string[dataTable.Columns.Count];
-
-                        for(int i2 = 0; i2 < dataTable.Columns.Count; i2++)
+                        for(int columnIndex = 0; columnIndex < dataTable.Columns.Count; columnIndex++)
                         {
                             // DBNull.ToString() gives the empty string, so null cells come back as
                             // "" and cannot be told apart from real empty text.
-                            sValues[i2] = dataRow[i2].ToString();
-                            sqlResultGlobal[icounter, i2] = dataRow[i2].ToString();
-                            FileActions.WriteInAFile("j = " + icounter + " i = " + i2 + " Value: " + sqlResultGlobal[icounter, i2], "blue", true, true, false);
+                            sqlResultGlobal[rowIndex, columnIndex] = dataRow[columnIndex].ToString();
+                            FileActions.WriteInAFile("j = " + rowIndex + " i = " + columnIndex + " Value: " + sqlResultGlobal[rowIndex, columnIndex], "blue", true, true, false);
                         }
-                        icounter++;
+                        rowIndex++;
                     }
                 }
 
