@@ -19,10 +19,10 @@ namespace CmdAuto {
             try {
                 //param[0] = path of the shell program/bat to execute
                 //param[1] = parameters to the shell program 
-                var csCmdScript = Path.GetFileName(param[0].ToString()); //how to get the name of the file
+                var scriptName = Path.GetFileName(param[0].ToString()); //how to get the name of the file
               var folderPath =  Path.GetDirectoryName(param[0].ToString()); //how to get the folder of the file
 
-                Process proc = new System.Diagnostics.Process { StartInfo = { FileName = "cmd.exe", UseShellExecute = false, Verb = "runas", RedirectStandardOutput = true, RedirectStandardInput = true } };
+                Process proc = new Process { StartInfo = { FileName = "cmd.exe", UseShellExecute = false, Verb = "runas", RedirectStandardOutput = true, RedirectStandardInput = true } };
 
                 proc.Start();
                 // The setup command is sent only when exactly two items are given; any other count
@@ -37,14 +37,14 @@ namespace CmdAuto {
                // name on the next line resolves in its folder.
                // /d switches the drive too, for a script on another drive than cmd's.
                proc.StandardInput.WriteLine("cd /d " + folderPath);
-               proc.StandardInput.WriteLine(csCmdScript);
+               proc.StandardInput.WriteLine(scriptName);
                // Closing input lets cmd exit once it has run the lines above.
                proc.StandardInput.Close();
                 
             }
-            catch (Exception r)
+            catch (Exception e)
             {
-                WriteInAFile("Exception " + r, "blue");
+                WriteInAFile("Exception " + e, "blue");
                 return false;
             }
             // True means the lines were written to cmd, not that the script finished.
@@ -57,7 +57,7 @@ namespace CmdAuto {
         {
             try
             {
-                var original = param[0].ToString();//location
+                var location = param[0].ToString();
                 var command = param[1].ToString();
                 using (var proc = new Process())
                 {
@@ -78,9 +78,9 @@ namespace CmdAuto {
                     proc.WaitForExit();
                 }
             }
-            catch (Exception r)
+            catch (Exception e)
             {
-                WriteInAFile("Exception " + r, "blue");
+                WriteInAFile("Exception " + e, "blue");
                 return false;
             }
             return true;
