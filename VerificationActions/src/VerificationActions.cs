@@ -23,27 +23,27 @@ namespace VerificationActions
                 else
                 {
                     //if contains all numbers
-                    string finalResult = result.Substring(result.LastIndexOf(':') + 1).Trim();
+                    string ticketCode = result.Substring(result.LastIndexOf(':') + 1).Trim();
 
                     // The length is checked before the characters, so a wrong-length code is
                     // logged with the length message even if it also holds non-numbers.
-                    if (finalResult.Length != 18)
+                    if (ticketCode.Length != 18)
                     {
-                        FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: THE NUMBER OF CHARACTERS IS 18 | TEST RESULT: " + finalResult, "red", "Arial", 8);
+                        FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: THE NUMBER OF CHARACTERS IS 18 | TEST RESULT: " + ticketCode, "red", "Arial", 8);
                         return false;
                     }
 
-                    foreach (char c in finalResult)
+                    foreach (char c in ticketCode)
                     {
                         // char.IsNumber accepts any Unicode numeric character, not only ASCII 0-9,
                         // so those also pass this check.
                         if (!char.IsNumber(c))
                         {
-                            FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: ALL CHARACTERS ARE NUMBERS | TEST RESULT: " + finalResult, "red", "Arial", 8);
+                            FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: ALL CHARACTERS ARE NUMBERS | TEST RESULT: " + ticketCode, "red", "Arial", 8);
                             return false;
                         }
                     }
-                    FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: ALL CHARACTERS ARE NUMBERS | TEST RESULT: " + finalResult, "green", "Arial", 8);
+                    FileActions.WriteInRtfText(FileActions.RtBox, "EXPECTED RESULT: ALL CHARACTERS ARE NUMBERS | TEST RESULT: " + ticketCode, "green", "Arial", 8);
                 }
             }
             catch (Exception e)
