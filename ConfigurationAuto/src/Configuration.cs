@@ -11,7 +11,7 @@ namespace ConfigurationAuto
         /// <summary>
         /// Read once when the class initializes, so every path below shares one run's timestamp.
         /// </summary>
-        public static string Todaysdate = System.DateTime.Now.ToString("_dd_MMM_yyyy_HH_mm_ss");
+        public static string Todaysdate = DateTime.Now.ToString("_dd_MMM_yyyy_HH_mm_ss");
 
         /// <summary>
         /// Static fields initialize in textual order; moving this above Todaysdate would leave the

@@ -205,7 +205,7 @@ namespace FileAuto
                     case "red":
                         // Red lines override the requested size with a fixed 10-point bold font,
                         // so the size argument has no effect for red.
-                        rtBox.SelectionFont = new Font(font, 10, System.Drawing.FontStyle.Bold);
+                        rtBox.SelectionFont = new Font(font, 10, FontStyle.Bold);
                         rtBox.SelectionColor = Color.Red;
                         rtBox.AppendText(text + "\r\n");
                         rtBox.SaveFile(path);

@@ -15,18 +15,18 @@ namespace ImageCapture
                 // Only the screen containing the origin point is captured, so other monitors are
                 // left out.
                 Rectangle bounds = Screen.GetBounds(Point.Empty);
-                using (Bitmap Bitmapcapture = new Bitmap(bounds.Width, bounds.Height))
+                using (Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height))
                 {
-                    using (Graphics g = Graphics.FromImage(Bitmapcapture))
+                    using (Graphics g = Graphics.FromImage(bitmap))
                     {
                         g.CopyFromScreen(Point.Empty, Point.Empty, bounds.Size);
                     }
                     // The extension is always appended, so "shot.jpg" becomes "shot.jpg.jpg".
-                    Bitmapcapture.Save(path + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                    bitmap.Save(path + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
             }
 
-            catch (System.Exception ex)
+            catch (Exception)
             {
                 // Any failure gives false, and the exception details are dropped.
                 return false;
